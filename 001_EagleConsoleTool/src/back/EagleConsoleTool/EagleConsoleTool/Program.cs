@@ -15,7 +15,7 @@ namespace EagleConsoleTool
             string inputPath = args[0];
             string outputPath = args[1];
 
-            if (GernateWordThumbnail(inputPath, outputPath)) {
+            if (GenerateWordThumbnail(inputPath, outputPath)) {
                 Console.Write("success");
             }
             else {
@@ -24,7 +24,7 @@ namespace EagleConsoleTool
         }
 
 
-        static bool GernateWordThumbnail(string inputPath, string outputPath) {
+        static bool GenerateWordThumbnail(string inputPath, string outputPath) {
             Microsoft.Office.Interop.Word.Application wordApp = null;
             try {
                 wordApp = new Microsoft.Office.Interop.Word.Application();
