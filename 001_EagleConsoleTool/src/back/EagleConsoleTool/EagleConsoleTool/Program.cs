@@ -43,10 +43,10 @@ namespace EagleConsoleTool
                                 var metaFileData = (byte[])(pane.Pages[i].EnhMetaFileBits);
                                 try {
                                     using (var ms = new MemoryStream(metaFileData)) {
-                                        var image = System.Drawing.Image.FromStream(ms);
+                                        var image = Image.FromStream(ms);
                                         using (Bitmap b = new Bitmap(image.Width, image.Height)) {
                                             b.SetResolution(image.HorizontalResolution, image.VerticalResolution);
-                                            using (Graphics g = System.Drawing.Graphics.FromImage(b)) {
+                                            using (Graphics g = Graphics.FromImage(b)) {
                                                 g.Clear(Color.White);
                                                 g.DrawImageUnscaled(image, 0, 0);
                                             }
