@@ -11,9 +11,9 @@ namespace thumbnail
         {
             try
             {
-                Bitmap bitmap = ShellFile.FromFilePath(@args[0]).Thumbnail.ExtraLargeBitmap;
+                Bitmap bitmap = ShellFile.FromFilePath(args[0]).Thumbnail.ExtraLargeBitmap;
                 bitmap.MakeTransparent(Color.Black);
-                bitmap.Save(@args[1], ImageFormat.Png);
+                bitmap.Save(args[1], ImageFormat.Png);
                 Console.WriteLine("success");
             } catch(Exception)
             {
